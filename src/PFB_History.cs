@@ -1,0 +1,59 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// One row of the daily history table: sales, winnings, commission and the net of sales minus
+/// winnings.
+/// </summary>
+public class PFB_History : MonoBehaviour
+{
+    public static PFB_History Inst;
+
+    [SerializeField]
+    Text Txt_Date;
+    [SerializeField]
+    Text Txt_Sale;
+    [SerializeField]
+    Text Txt_Win;
+    [SerializeField]
+    Text Txt_Total;
+    [SerializeField]
+    Text Txt_Commision;
+    [SerializeField]
+    Text Txt_Final_Amount;
+    // Start is called before the first frame update
+    void Start()
+    {
+        Inst = this;
+    }
+
+    public void SET_Data(JSONObject data)
+    {
+        // Parsed with double.Parse using the current culture, so a missing or non-numeric amount
+        // throws before any text is set.
+        double _play = double.Parse(data.GetField("play_amount").ToString().Trim(Casino_Config.Inst.trim_char_arry));
+        double _win = double.Parse(data.GetField("win_amount").ToString().Trim(Casino_Config.Inst.trim_char_arry));
+        Txt_Date.text = data.GetField("date").ToString().Trim(Casino_Config.Inst.trim_char_arry);
+        Txt_Sale.text = _play.ToString();
+        Txt_Win.text = _win.ToString();
+        // Total shows the raw play_amount text, while Sale shows the parsed value, which can
+        // format differently, e.g. "100.50" becomes "100.5".
+        Txt_Total.text = data.GetField("play_amount").ToString().Trim(Casino_Config.Inst.trim_char_arry);
+        Txt_Commision.text = data.GetField("commission_amount").ToString().Trim(Casino_Config.Inst.trim_char_arry);
+        // Net is play minus win with commission left out, e.g. play 500 and win 120 give 380.
+        Txt_Final_Amount.text = (_play - _win).ToString();
+    }
+
+    /// <summary>
+    /// Used for rows built from ready-made strings; the date text is left unchanged.
+    /// </summary>
+    public void SET_Data(string sal, string win, string total, string com, string final)
+    {
+        Txt_Sale.text = sal;
+        Txt_Win.text = win;
+        Txt_Total.text = total;
+        Txt_Commision.text = com;
+        Txt_Final_Amount.text = final;
+    }
+}
