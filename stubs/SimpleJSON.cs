@@ -1,0 +1,2 @@
+// Replacement for the SimpleJSON asset: two scripts import its namespace and call none of its members.
+namespace SimpleJSON { }
