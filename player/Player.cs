@@ -27,6 +27,7 @@ public class Player
     {
         Engine.Reset();
         Scenes.Options = options;
+        Scenes.FirstLogin = true;
         SceneManager.Register("Loading", Scenes.Loading);
         SceneManager.Register("Login", Scenes.Login);
         SceneManager.Register("Home", Scenes.Home);

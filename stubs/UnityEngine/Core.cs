@@ -68,7 +68,7 @@ namespace UnityEngine
                 {
                     bool engine = t.Assembly == typeof(Object).Assembly;
                     if (!engine && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
-                    if (f.IsNotSerialized || f.IsInitOnly) continue;
+                    if (f.IsInitOnly) continue;
                     f.SetValue(to, CopyValue(f.GetValue(from), map));
                 }
         }
