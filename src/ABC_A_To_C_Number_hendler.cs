@@ -118,7 +118,7 @@ public class ABC_A_To_C_Number_hendler : MonoBehaviour
     }
 
     /// <summary>
-    /// Doubles only this cell's shown stake; the board play total is left as it is.
+    /// Doubles this cell's stake and adds the added amount to the board play total.
     /// </summary>
     public void IM_DOUBLE()
     {
@@ -131,6 +131,7 @@ public class ABC_A_To_C_Number_hendler : MonoBehaviour
             int SUM = C + C2;
             Debug.Log("SUM :" + SUM);
             Txt_MyBet.text = SUM.ToString();
+            ABC_Manager.Inst.TxtPlayChips.text = (int.Parse(ABC_Manager.Inst.TxtPlayChips.text) + C).ToString();
         }
     }
     /// <summary>

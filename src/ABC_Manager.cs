@@ -458,8 +458,6 @@ public class ABC_Manager : MonoBehaviour
     }
     public void CLOSE_GAME()
     {
-        // On a built player, Quit may end the app before the close message below is sent.
-        Application.Quit();
         ABC_SoundManager.Inst.PlaySFX(0);
         ABC_EventSystem.Inst.BET_SYSTEM_CLEAR();
         PreeLoader.Inst.Show();

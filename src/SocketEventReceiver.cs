@@ -254,6 +254,10 @@ public class SocketEventReceiver : MonoBehaviour
                 {
                     ABC_Manager.Inst.TxtAdminText.text = "Winner declare";
                     ABC_Manager.Inst.WINNING_SCREEN(eventData);
+                    if (eventData.HasField("win_amount"))
+                    {
+                        ABC_Manager.Inst.CONGO_WINNING(eventData);
+                    }
                     break;
                 }
             case "PICK_THREE_CLOSE_GAME":

@@ -18,6 +18,7 @@ public sealed class Game : IDisposable
     readonly Process server;
     public readonly string Url;
     public Player Player;
+    public readonly string Prints;
 
     public Game(string user = "demo", string password = "demo123", bool print = false, string draws = "", int round = 120, int spin = 8)
     {
@@ -37,6 +38,8 @@ public sealed class Game : IDisposable
         server.StandardOutput.ReadLine();
         Url = "http://localhost:" + port;
         Player = new Player(new Player.Options { Server = Url, User = user, Password = password, Print = print });
+        Prints = Path.Combine(Path.GetTempPath(), "pick-three-prints-" + port);
+        Casino_Config.Inst.Print_Folder = Prints;
     }
 
     public void Do(params string[] commands)

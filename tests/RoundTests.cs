@@ -1,0 +1,49 @@
+using UnityEngine.UI;
+using Xunit;
+using static Game;
+
+/// <summary>Whole rounds on a short clock: 16 s of betting (locked at 10 s left), 8 s of spin, draw 472.</summary>
+public class RoundTests
+{
+    static Game Round() => new Game(draws: "472", round: 16, spin: 8).Board();
+    static bool Enabled(string button) => Player.Find(button).GetComponent<Button>().interactable;
+
+    [Fact]
+    public void Round_counts_down_locks_spins_declares_and_opens_the_next()
+    {
+        using var game = Round();
+        string drawTime = Text("DrawTime");
+        Assert.True(Enabled("BET"));
+        game.Until(() => !Enabled("BET"), 10);
+        Assert.True(string.CompareOrdinal(Text("Counter"), "00:10") <= 0);
+        game.Until(() => Text("ResA") == "A4" && Text("ResB") == "B7" && Text("ResC") == "C2" && Scale("ResultPatti") == 1, 20);
+        Assert.Equal("A4", Player.Find("ReelA").GetComponent<Image>().sprite.name);
+        game.Until(() => Player.Find("Hist9").GetComponent<ABC_HistCard>().Txt_res.text == "4   7   2", 10);
+        Assert.NotEqual(drawTime, Text("DrawTime"));
+        game.Until(() => Enabled("BET") && Text("AdminText") == "Timer Strarted", 3);
+    }
+
+    [Fact]
+    public void Won_draw_with_auto_claim_opens_congrats_for_five_seconds_and_credits()
+    {
+        using var game = Round();
+        game.Do("press 10", "click A4", "press BET");
+        game.Until(() => Text("Balance") == "4,990.00");
+        game.Until(() => Text("WonAmount") == "90" && Text("Win") == "90", 30);
+        game.Until(() => Text("Balance") == "5,080.00", 2);
+        game.Player.Wait(3);
+        Assert.True(Scale("Congrats") > 0);
+        game.Until(() => Scale("Congrats") == 0, 4);
+    }
+
+    [Fact]
+    public void Auto_claim_off_leaves_the_win_for_a_claim()
+    {
+        using var game = Round();
+        game.Do("toggle AC", "press 10", "click A4", "press BET");
+        game.Until(() => Text("Balance") == "4,990.00");
+        game.Until(() => Text("WonAmount") == "90", 30);
+        game.Player.Wait(1);
+        Assert.Equal("4,990.00", Text("Balance"));
+    }
+}
