@@ -124,7 +124,13 @@ public class Player
             case "type":
                 var field = go.GetComponent<InputField>();
                 if (field == null) return name + " is no field";
-                field.text = parts.Length > 2 ? parts[2] : "";
+                // Typed as keystrokes, one character a frame.
+                field.text = "";
+                foreach (char c in parts.Length > 2 ? parts[2] : "")
+                {
+                    field.text += c;
+                    Frame();
+                }
                 return "";
             case "hover":
                 go.GetComponent<IPointerEnterHandler>()?.OnPointerEnter(new PointerEventData());

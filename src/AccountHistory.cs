@@ -187,17 +187,17 @@ public class AccountHistory : MonoBehaviour
         SocketHandler.Inst.SendData(SocketEventManager.Inst.PICK_THREE_REPORT(From_Date(), To_Date()));
     }
     /// <summary>
-    /// The range starts day - 1 days ago, which is Monday when today is a weekday, and ends today.
-    /// On a Sunday (0) the start is tomorrow.
+    /// The range starts on this week's Monday, (day + 6) % 7 days ago, also on a Sunday (0), and
+    /// ends today.
     /// </summary>
     public void CurrrentWeek()
     {
         int day;
         day = ((int)System.DateTime.Today.DayOfWeek);
 
-        F_Txt_Month.text = F_Txt_Month.text = "" + (System.DateTime.Now.AddDays(-(int)(day - 1))).Month.ToString("00") ?? "";
-        F_Txt_Date.text = F_Txt_Date.text = "" + (System.DateTime.Now.AddDays(-(int)(day - 1))).Day.ToString("00") ?? "";
-        F_Txt_Year.text = F_Txt_Year.text = "" + (System.DateTime.Now.AddDays(-(int)(day - 1))).Year;
+        F_Txt_Month.text = F_Txt_Month.text = "" + (System.DateTime.Now.AddDays(-(int)((day + 6) % 7))).Month.ToString("00") ?? "";
+        F_Txt_Date.text = F_Txt_Date.text = "" + (System.DateTime.Now.AddDays(-(int)((day + 6) % 7))).Day.ToString("00") ?? "";
+        F_Txt_Year.text = F_Txt_Year.text = "" + (System.DateTime.Now.AddDays(-(int)((day + 6) % 7))).Year;
 
         T_Txt_Month.text = T_Txt_Month.text = "" + System.DateTime.Now.Month.ToString("00") ?? "";
         T_Txt_Date.text = T_Txt_Date.text = "" + System.DateTime.Now.Day.ToString("00") ?? "";

@@ -240,9 +240,8 @@ public class AdvanceDraw_Hendler : MonoBehaviour
             j_Rootbet.AddField("any_two", j_any_two);
         }
 
-        // Nothing is sent and the screen stays open when no bet was found; the time slot list
-        // itself is not checked for being empty.
-        if (j_Rootbet.ToString() != "null")
+        // Nothing is sent and the screen stays open when no bet was found or no draw is ticked.
+        if (j_Rootbet.ToString() != "null" && check_TickOrNot())
         {
             // --Send the bet together with the selected time slots
             SocketHandler.Inst.SendData(SocketEventManager.Inst.PICK_THREE_ADVANCE_DRAW_BET(j_Rootbet, Time_SLOTE_JSON_READY()));

@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// One row of the daily history table: sales, winnings, commission and the net of sales minus
-/// winnings.
+/// One row of the daily history table: sales, winnings, the net of sales minus winnings,
+/// commission and the final net minus commission.
 /// </summary>
 public class PFB_History : MonoBehaviour
 {
@@ -37,12 +37,11 @@ public class PFB_History : MonoBehaviour
         Txt_Date.text = data.GetField("date").ToString().Trim(Casino_Config.Inst.trim_char_arry);
         Txt_Sale.text = _play.ToString();
         Txt_Win.text = _win.ToString();
-        // Total shows the raw play_amount text, while Sale shows the parsed value, which can
-        // format differently, e.g. "100.50" becomes "100.5".
-        Txt_Total.text = data.GetField("play_amount").ToString().Trim(Casino_Config.Inst.trim_char_arry);
+        // As in the summary row: total is play minus win, and final is total minus commission,
+        // e.g. play 500, win 120 and commission 25 give 380 and 355.
+        Txt_Total.text = (_play - _win).ToString();
         Txt_Commision.text = data.GetField("commission_amount").ToString().Trim(Casino_Config.Inst.trim_char_arry);
-        // Net is play minus win with commission left out, e.g. play 500 and win 120 give 380.
-        Txt_Final_Amount.text = (_play - _win).ToString();
+        Txt_Final_Amount.text = (_play - _win - double.Parse(Txt_Commision.text)).ToString();
     }
 
     /// <summary>

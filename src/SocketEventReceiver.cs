@@ -300,7 +300,11 @@ public class SocketEventReceiver : MonoBehaviour
                     }
                     else
                     {
-                        if (eventData.GetField("game_lists").Count > 0)
+                        if (eventData.GetField("game_lists").Count > 0 && Spintowin_GameInfo_Grand.Inst.transform.localScale.x > 0)
+                        {
+                            Spintowin_GameInfo_Grand.Inst.GAME_REPORT_DATA_SET(eventData);
+                        }
+                        else if (eventData.GetField("game_lists").Count > 0)
                         {
                             AccountHistory.Inst.SET_HISTORY_DATA(eventData);
                         }

@@ -32,7 +32,7 @@ public class Spintowin_GameInfo_Grand : MonoBehaviour
 	[SerializeField]
 	private GameObject BTN_ALLCLAIM, BTN_DETAILS, BTN_CLAIM, BTN_CENCEL;
 
-	JSONObject RePrintData, RePrint_ReportData;
+	JSONObject RePrintData, RePrint_ReportData, HistoryData;
 
 	[SerializeField]
 	private ScrollRect Scroll_HistAndReport;
@@ -73,6 +73,7 @@ public class Spintowin_GameInfo_Grand : MonoBehaviour
 		// new ones are built in this same call.
 		Destroyee_junk();
 		PreeLoader.Inst.Stop_Loader();
+		HistoryData = data;
 		for (int i = 0; i < data.GetField("game_lists").Count; i++)
 		{
 			GameObject go = Instantiate(PFB_GAME_HIST, GameObject.Find("Game_InfoContent").transform);
@@ -250,6 +251,20 @@ public class Spintowin_GameInfo_Grand : MonoBehaviour
 	{
 		ABC_SoundManager.Inst.PlaySFX(0);
 		PreeLoader.Inst.Show();
+		// Claims every listed ticket that won and is not claimed yet (status 2).
+		bool claimed = false;
+		for (int i = 0; HistoryData != null && i < HistoryData.GetField("game_lists").Count; i++)
+		{
+			if (HistoryData.GetField("game_lists")[i].GetField("status").ToString().Trim(Casino_Config.Inst.trim_char_arry) == "2")
+			{
+				claimed = true;
+				SocketHandler.Inst.SendData(SocketEventManager.Inst.PICK_THREE_TICKET_CLAIM(HistoryData.GetField("game_lists")[i].GetField("ticket_id").ToString().Trim(Casino_Config.Inst.trim_char_arry)));
+			}
+		}
+		if (!claimed)
+		{
+			PreeLoader.Inst.Stop_Loader();
+		}
 	}
 
 	public void CLICK_REFRESH()
@@ -270,7 +285,7 @@ public class Spintowin_GameInfo_Grand : MonoBehaviour
 	{
 		ABC_SoundManager.Inst.PlaySFX(0);
 		PreeLoader.Inst.Show();
-		SocketHandler.Inst.SendData(SocketEventManager.Inst.PICK_THREE_TICKET_CLAIM(SelectedRow_DATA_TicketID));
+		SocketHandler.Inst.SendData(SocketEventManager.Inst.PICK_THREE_CANCEL_TICKET(SelectedRow_DATA_TicketID));
 	}
 
 	#region Details_pOPUP

@@ -153,7 +153,7 @@ const handlers = {
   },
   PICK_THREE_ADVANCE_DRAW_TIME_SLOT: (p, d, reply) => {
     const slots = [];
-    for (let k = Math.max(0, round - 3); k <= round + 10; k++) {
+    for (let k = round - 3; k <= round + 10; k++) {
       slots.push({ time: clock(drawAt(k)), status: k < round || (k === round && timerLeft() <= 10) ? 'completed' : 'pending' });
     }
     reply({ time_slot: slots });
@@ -184,7 +184,7 @@ const handlers = {
     reply({ game_lists });
   },
   PICK_THREE_TICKET_CLAIM: (p, d, reply, fail) => {
-    const t = p.tickets.find(x => x.ticket_id === d.ticket_id);
+    const t = p.tickets.find(x => x.ticket_id === String(d.ticket_id).toUpperCase());
     if (!t) return fail('Invalid ticket');
     if (t.status !== 2) return fail(['Result is not declared yet', 'Ticket is cancelled', '', 'Ticket is already claimed', 'Ticket did not win'][t.status]);
     t.status = 3;
