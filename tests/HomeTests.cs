@@ -33,13 +33,13 @@ public class HomeTests
     }
 
     [Fact]
-    public void Same_user_logging_in_elsewhere_sends_this_one_to_Login()
+    public async System.Threading.Tasks.Task Same_user_logging_in_elsewhere_sends_this_one_to_Login()
     {
         using var game = new Game();
         game.Until(() => Scene("Home"));
         using var other = new SocketIO(new Uri(game.Url));
-        other.ConnectAsync().Wait();
-        other.EmitAsync("req", new object[] { new { en = "AppLunchDetails", data = new { user_name = "demo", password = "demo123" } } }).Wait();
+        await other.ConnectAsync();
+        await other.EmitAsync("req", new object[] { new { en = "AppLunchDetails", data = new { user_name = "demo", password = "demo123" } } });
         game.Until(() => Scene("Login") && Message("MULTIPLE LOGIN", "Other user login same account...!"));
     }
 

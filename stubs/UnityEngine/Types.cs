@@ -71,7 +71,7 @@ namespace UnityEngine
         public static void DeleteAll() => values.Clear();
     }
 
-    public enum KeyCode { None, Return, KeypadEnter, LeftControl, RightControl, LeftShift, RightShift }
+    public enum KeyCode { None, KeypadEnter, LeftControl, RightControl, LeftShift, RightShift }
 
     /// <summary>Input of the frame: the start queues presses, each is true only in the frame it is taken in.</summary>
     public static class Input

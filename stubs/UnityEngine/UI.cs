@@ -43,7 +43,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
         public void Invoke()
         {
             InvokePersistent(null);
@@ -56,7 +55,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
         public void Invoke(T0 arg0)
         {
             InvokePersistent(arg0);
@@ -102,8 +100,6 @@ namespace UnityEngine.UI
             get => _isOn;
             set { if (_isOn == value) return; _isOn = value; onValueChanged.Invoke(value); }
         }
-        /// <summary>Sets the value without the event, as a scene's saved state does.</summary>
-        public void SetIsOnWithoutNotify(bool value) => _isOn = value;
     }
 
     public class InputField : Selectable
