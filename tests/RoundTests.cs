@@ -20,6 +20,10 @@ public class RoundTests
         Assert.True(Enabled("BET"));
         game.Until(() => !Enabled("BET"), 10);
         Assert.True(string.CompareOrdinal(Text("Counter"), "00:10") <= 0);
+        game.Do("press CLOSE");
+        game.Until(() => Scene("Home"));
+        game.Board();
+        Assert.False(Enabled("BET"));
         game.Until(() => Text("ResA") == "A4" && Text("ResB") == "B7" && Text("ResC") == "C2" && Scale("ResultPatti") == 1, 20);
         Assert.Equal("A4", Player.Find("ReelA").GetComponent<Image>().sprite.name);
         game.Until(() => Player.Find("Hist9").GetComponent<ABC_HistCard>().Txt_res.text == "4   7   2", 10);
