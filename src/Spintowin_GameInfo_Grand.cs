@@ -255,10 +255,11 @@ public class Spintowin_GameInfo_Grand : MonoBehaviour
 		bool claimed = false;
 		for (int i = 0; HistoryData != null && i < HistoryData.GetField("game_lists").Count; i++)
 		{
-			if (HistoryData.GetField("game_lists")[i].GetField("status").ToString().Trim(Casino_Config.Inst.trim_char_arry) == "2")
+			JSONObject ticket = HistoryData.GetField("game_lists")[i];
+			if (ticket.GetField("status").ToString().Trim(Casino_Config.Inst.trim_char_arry) == "2")
 			{
 				claimed = true;
-				SocketHandler.Inst.SendData(SocketEventManager.Inst.PICK_THREE_TICKET_CLAIM(HistoryData.GetField("game_lists")[i].GetField("ticket_id").ToString().Trim(Casino_Config.Inst.trim_char_arry)));
+				SocketHandler.Inst.SendData(SocketEventManager.Inst.PICK_THREE_TICKET_CLAIM(ticket.GetField("ticket_id").ToString().Trim(Casino_Config.Inst.trim_char_arry)));
 			}
 		}
 		if (!claimed)

@@ -30,8 +30,8 @@ namespace UnityEngine
             foreach (var pair in map.ToList())
                 if (pair.Key is Component c && c is not Transform) CopyFields(c, (Component)pair.Value, map);
             copy.name = source.name + "(Clone)";
-            if (parent != null) copy.transform.parent_ = parent; else Engine.AddRoot(copy);
-            if (parent != null) parent.children.Add(copy.transform);
+            if (parent == null) Engine.roots.Add(copy);
+            else { copy.transform.parent_ = parent; parent.children.Add(copy.transform); }
             Engine.ActivateTree(copy.transform);
             return (T)map[original];
         }
@@ -132,7 +132,7 @@ namespace UnityEngine
             if (components != null)
                 foreach (var t in components)
                     if (t != null && !typeof(Transform).IsAssignableFrom(t)) AddComponent(t);
-            Engine.AddRoot(this);
+            Engine.roots.Add(this);
         }
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
@@ -195,7 +195,7 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
         public Vector3 localScale = Vector3.one;
         public Vector3 localPosition;
-        public Transform parent { get => parent_; set => SetParent(value, true); }
+        public Transform parent => parent_;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         /// <summary>World position, with the scale of the parents left aside.</summary>
@@ -233,8 +233,6 @@ namespace UnityEngine
             public MonoBehaviour target; public string method; public float due, repeat;
             public Invocation(MonoBehaviour target, string method, float due, float repeat) { this.target = target; this.method = method; this.due = due; this.repeat = repeat; }
         }
-
-        internal static void AddRoot(GameObject go) => roots.Add(go);
 
         public static IEnumerable<GameObject> All()
         {

@@ -39,7 +39,6 @@ const start = Date.now();
 const roundOf = t => Math.floor((t - start) / ((ROUND + SPIN) * 1000));
 const drawAt = k => new Date(start + (k * (ROUND + SPIN) + ROUND) * 1000);
 const history = Array.from({ length: 10 }, (_, i) => `${randomDraw()}|${clock(new Date(start - (10 - i) * (ROUND + SPIN) * 1000))}`);
-const results = new Map();
 let round = 0;
 const timerLeft = () => Math.max(0, Math.ceil((drawAt(round) - Date.now()) / 1000));
 const spinning = () => Date.now() >= drawAt(round).getTime();
@@ -52,7 +51,6 @@ const room = () => [...players.values()].filter(p => p.socket && p.inGame);
 function scheduleRound() {
   setTimeout(() => {
     const result = draws.shift() || randomDraw();
-    results.set(round, result);
     room().forEach(p => send(p.socket, 'PICK_THREE_SPIN', { win_number: result }));
     setTimeout(() => declare(round, result), SPIN * 1000);
   }, drawAt(round) - Date.now());
