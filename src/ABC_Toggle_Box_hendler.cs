@@ -157,6 +157,12 @@ public class ABC_Toggle_Box_hendler : MonoBehaviour
                 GameObject _Child = Instantiate(_PFB_Box, _Box_Content.transform) as GameObject;
                 _Child.GetComponent<ABC_PFB_Box>().SET_BOX_DATA(_BP_text, "BC", ABC_Manager.Inst.CheckBox_Selected_Bet_Amount);
             }
+
+            if (_Toggle_AP.isOn)
+            {
+                GameObject _Child = Instantiate(_PFB_Box, _Box_Content.transform) as GameObject;
+                _Child.GetComponent<ABC_PFB_Box>().SET_BOX_DATA(Input_Box_value.text.Substring(0, 2), "AP", ABC_Manager.Inst.CheckBox_Selected_Bet_Amount);
+            }
             Input_Box_value.text = "";
         }
     }

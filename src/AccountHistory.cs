@@ -168,13 +168,13 @@ public class AccountHistory : MonoBehaviour
         SocketHandler.Inst.SendData(SocketEventManager.Inst.PICK_THREE_REPORT(From_Date(), To_Date()));
     }
     /// <summary>
-    /// DayOfWeek counts Sunday as 0. The range runs from 6 + day days ago up to the last Sunday. On
-    /// a Wednesday (3) that means 9 days ago through 3 days ago, Monday to Sunday.
+    /// day counts Monday as 1 and Sunday as 7. The range runs from 6 + day days ago up to the last
+    /// Sunday. On a Wednesday (3) that means 9 days ago through 3 days ago, Monday to Sunday.
     /// </summary>
     public void PreviousWeek()
     {
         int day;
-        day = ((int)System.DateTime.Today.DayOfWeek);
+        day = ((int)System.DateTime.Today.DayOfWeek + 6) % 7 + 1;
 
         F_Txt_Month.text = (System.DateTime.Now.AddDays(-(int)(6 + day))).Month.ToString("00") ?? "";
         F_Txt_Date.text = (System.DateTime.Now.AddDays(-(int)(6 + day))).Day.ToString("00") ?? "";

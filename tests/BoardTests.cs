@@ -66,21 +66,21 @@ public class BoardTests
         using var game = new Game().Board();
         game.Do("toggle ALL");
         Assert.Equal(new[] { "BOX", "STR", "SP", "FP", "BP" }, new[] { "BOX", "STR", "SP", "FP", "BP", "AP" }.Where(t => Player.Find(t).GetComponent<Toggle>().isOn));
-        game.Do("type Number 47");
+        game.Do("toggle AP", "type Number 47");
         game.Player.Wait(0.1f);
         Assert.Empty(Slips());
         game.Do("type Number 472");
-        game.Until(() => Slips().Length == 5);
-        Assert.Equal(new[] { "BOX 472 10", "STR 472 10", "AC 42 10", "AB 47 10", "BC 72 10" }, Slips());
-        Assert.Equal(("50", ""), (Text("Play"), Text("Number")));
+        game.Until(() => Slips().Length == 6);
+        Assert.Equal(new[] { "BOX 472 10", "STR 472 10", "AC 42 10", "AB 47 10", "BC 72 10", "AP 47 10" }, Slips());
+        Assert.Equal(("60", ""), (Text("Play"), Text("Number")));
         game.Do("press Stake20");
-        Assert.Equal(("100", "STR 472 20"), (Text("Play"), Slips()[1]));
+        Assert.Equal(("120", "STR 472 20"), (Text("Play"), Slips()[1]));
         game.Do("press CloseSlip");
         game.Player.Wait(0.1f);
-        Assert.Equal(("80", 4), (Text("Play"), Slips().Length));
+        Assert.Equal(("100", 5), (Text("Play"), Slips().Length));
         game.Do("toggle ALL", "toggle FP", "type Number 12");
-        game.Until(() => Slips().Length == 5);
-        Assert.Equal("AB 12 20", Slips()[4]);
+        game.Until(() => Slips().Length == 7);
+        Assert.Equal(new[] { "AB 12 20", "AP 12 20" }, Slips()[5..]);
     }
 
     [Fact]

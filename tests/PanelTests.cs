@@ -55,11 +55,12 @@ public class PanelTests
         Assert.Equal(new[] { "10", "0", "10", "0.5", "9.5" }, new[] { "Sale", "Win", "Total", "Commission", "Final" }.Select(f => Field(rows[0], f)));
         Assert.Equal(new[] { DateTime.Today.ToString("dd-MM-yyyy"), "10", "9.5" }, new[] { "Date", "Total", "Final" }.Select(f => Field(rows[1], f)));
         game.Do("press PreviousWeek");
+        var monday = DateTime.Today.AddDays(-(((int)DateTime.Today.DayOfWeek + 6) % 7));
+        Assert.Equal((monday.AddDays(-7).ToString("dd-MM-yyyy"), monday.AddDays(-1).ToString("dd-MM-yyyy")), ($"{Text("FromDay")}-{Text("FromMonth")}-{Text("FromYear")}", $"{Text("ToDay")}-{Text("ToMonth")}-{Text("ToYear")}"));
         game.Until(() => Rows<PFB_History>("ReportRow").Length == 8);
         game.Do("press CurrentWeek");
-        var monday = DateTime.Today.AddDays(-(((int)DateTime.Today.DayOfWeek + 6) % 7));
         Assert.Equal(monday.ToString("dd-MM-yyyy"), $"{Text("FromDay")}-{Text("FromMonth")}-{Text("FromYear")}");
-        game.Until(() => Rows<PFB_History>("ReportRow").Length == (DateTime.Today - monday).Days + 2);
+        game.Until(() => Rows<PFB_History>("ReportRow").Length == (DateTime.Today - monday).Days + 2 && Field(Rows<PFB_History>("ReportRow")[0], "Final") == "9.5");
         game.Do("press Print");
         game.Until(() => Files(game).Length == 1);
         Assert.Contains("FINAL : 9.5", File.ReadAllText(Files(game)[0]));

@@ -35,10 +35,12 @@ public class RoundTests
     public void Won_draw_with_auto_claim_opens_congrats_for_five_seconds_and_credits()
     {
         using var game = Round();
-        game.Do("press 10", "click A4", "press BET");
-        game.Until(() => Text("Balance") == "4,990.00");
-        game.Until(() => Text("WonAmount") == "90" && Text("Win") == "90", 30);
-        game.Until(() => Text("Balance") == "5,080.00", 2);
+        game.Do("press 10", "click A4", "toggle AP", "type Number 47");
+        game.Until(() => Text("Play") == "20");
+        game.Do("press BET");
+        game.Until(() => Text("Balance") == "4,980.00");
+        game.Until(() => Text("WonAmount") == "990" && Text("Win") == "990", 30);
+        game.Until(() => Text("Balance") == "5,970.00", 2);
         game.Player.Wait(3);
         Assert.True(Scale("Congrats") > 0);
         game.Until(() => Scale("Congrats") == 0, 4);
