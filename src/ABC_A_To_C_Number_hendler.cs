@@ -88,6 +88,7 @@ public class ABC_A_To_C_Number_hendler : MonoBehaviour
             {
                 All_Click_ChildBox[i].ON_CLICK_RIGHT_MOUSE_BUTTON();
             }
+            return;
         }
         // Example: a stake of 30 with a chip of 10 becomes 20, while a stake of 10 with a chip of
         // 10 is cleared.

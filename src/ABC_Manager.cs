@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 /// <summary>
@@ -145,8 +146,8 @@ public class ABC_Manager : MonoBehaviour
         PreeLoader.Inst.Stop_Loader();
         string game_state = (data.GetField("game_state")).ToString().Trim(Casino_Config.Inst.trim_char_arry);
         GameID = (data.GetField("game_id")).ToString().Trim(Casino_Config.Inst.trim_char_arry);
-        GS.Inst._userData.TotalChips = double.Parse((data.GetField("total_wallet")).ToString().Trim(Casino_Config.Inst.trim_char_arry));
-        TotalPlay_Chips = double.Parse((data.GetField("user_total_bet_amount")).ToString().Trim(Casino_Config.Inst.trim_char_arry));
+        GS.Inst._userData.TotalChips = double.Parse((data.GetField("total_wallet")).ToString().Trim(Casino_Config.Inst.trim_char_arry), CultureInfo.InvariantCulture);
+        TotalPlay_Chips = double.Parse((data.GetField("user_total_bet_amount")).ToString().Trim(Casino_Config.Inst.trim_char_arry), CultureInfo.InvariantCulture);
         Txt_DROW_TIME.text = (data.GetField("next_deal_time")).ToString().Trim(Casino_Config.Inst.trim_char_arry);
         Board_TEXT_DATA_SET();
         if (TotalPlay_Chips > 0)
@@ -388,7 +389,7 @@ public class ABC_Manager : MonoBehaviour
                 BetPlaced = true;
                 DISABLE_BUTTON_AFTER_10SEC(false);
             }
-            BTN_REPET.interactable = true;
+            BTN_REPET.interactable = CLICK_ACTION;
             // The next chip placed resets the shown play total instead of adding to the sent
             // amount.
             Play_Plus = false;
@@ -452,7 +453,7 @@ public class ABC_Manager : MonoBehaviour
     internal void CONGO_WINNING(JSONObject data)
     {
         ABC_SoundManager.Inst.PlaySFX(2);
-        TotalWin_Chips = double.Parse((data.GetField("win_amount")).ToString().Trim(Casino_Config.Inst.trim_char_arry));
+        TotalWin_Chips = double.Parse((data.GetField("win_amount")).ToString().Trim(Casino_Config.Inst.trim_char_arry), CultureInfo.InvariantCulture);
         ABC_Congrats.Inst.OPEN_CONGRATS(TotalWin_Chips.ToString());
         TxtWinChips.text = TotalWin_Chips.ToString();
     }

@@ -1,5 +1,6 @@
 using SimpleJSON;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine.UI;
 using UnityEngine;
 
@@ -77,9 +78,9 @@ public class AccountHistory : MonoBehaviour
             {
                 // Each amount is trimmed with the configured characters before parsing; a value
                 // that still won't parse makes double.Parse throw.
-                Tot_Sal += double.Parse(data.GetField("game_lists")[i].GetField("play_amount").ToString().Trim(Casino_Config.Inst.trim_char_arry));
-                Tot_Win += double.Parse(data.GetField("game_lists")[i].GetField("win_amount").ToString().Trim(Casino_Config.Inst.trim_char_arry));
-                Tot_Com += double.Parse(data.GetField("game_lists")[i].GetField("commission_amount").ToString().Trim(Casino_Config.Inst.trim_char_arry));
+                Tot_Sal += double.Parse(data.GetField("game_lists")[i].GetField("play_amount").ToString().Trim(Casino_Config.Inst.trim_char_arry), CultureInfo.InvariantCulture);
+                Tot_Win += double.Parse(data.GetField("game_lists")[i].GetField("win_amount").ToString().Trim(Casino_Config.Inst.trim_char_arry), CultureInfo.InvariantCulture);
+                Tot_Com += double.Parse(data.GetField("game_lists")[i].GetField("commission_amount").ToString().Trim(Casino_Config.Inst.trim_char_arry), CultureInfo.InvariantCulture);
             }
 
             // Net equals sales minus wins, and final equals net minus commission. For example,
@@ -111,8 +112,8 @@ public class AccountHistory : MonoBehaviour
 
     public void Btn_ShowResults()
     {
-        // Only the from date is checked. The to fields are sent exactly as they are.
-        if (F_Txt_Date.text.Length > 0 && F_Txt_Month.text.Length > 0 && F_Txt_Year.text.Length > 0)
+        // The from and to fields must all be filled before the report is asked for.
+        if (F_Txt_Date.text.Length > 0 && F_Txt_Month.text.Length > 0 && F_Txt_Year.text.Length > 0 && T_Txt_Date.text.Length > 0 && T_Txt_Month.text.Length > 0 && T_Txt_Year.text.Length > 0)
         {
             PreeLoader.Inst.Show();
             SocketHandler.Inst.SendData(SocketEventManager.Inst.PICK_THREE_REPORT(From_Date(), To_Date()));

@@ -29,13 +29,17 @@ public class AdvanceDraw_Hendler : MonoBehaviour
     }
 
     /// <summary>
-    /// Ticks the first N not-completed slots in child order and unticks the rest; int.Parse throws
+    /// Ticks the first N not-completed slots in child order and unticks the rest; nothing changes
     /// if the field is empty or not a number. With 3 typed and slots [completed, open, open, open,
     /// open], slots 2-4 are ticked.
     /// </summary>
     public void Btn_Select_Count_Tick()
     {
-        int count = int.Parse(Input_NoOfTicks.text);
+        int count;
+        if (!int.TryParse(Input_NoOfTicks.text, out count))
+        {
+            return;
+        }
         int c = 0;
         if (count != 0)
         {

@@ -28,8 +28,7 @@ public class PFB_AdvanceDraw : MonoBehaviour
 
     void ToggleValueChanged(Toggle change)
     {
-        // The count never drops below 1 once set: unticking the last selected row leaves 1, and
-        // any change while it is 0 sets it to 1, even an untick.
+        // The count follows the ticked rows: a tick adds one and an untick takes one off.
         if (AdvanceDraw_Hendler.Inst.Seletced_Draw > 0)
         {
             if (change.isOn)
@@ -38,7 +37,7 @@ public class PFB_AdvanceDraw : MonoBehaviour
             }
             else
             {
-                if (AdvanceDraw_Hendler.Inst.Seletced_Draw > 1)
+                if (AdvanceDraw_Hendler.Inst.Seletced_Draw > 0)
                 {
                     AdvanceDraw_Hendler.Inst.Seletced_Draw -= 1;
                 }
@@ -46,7 +45,7 @@ public class PFB_AdvanceDraw : MonoBehaviour
         }
         else
         {
-            AdvanceDraw_Hendler.Inst.Seletced_Draw = 1;
+            AdvanceDraw_Hendler.Inst.Seletced_Draw = change.isOn ? 1 : 0;
         }
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -30,10 +31,10 @@ public class PFB_History : MonoBehaviour
 
     public void SET_Data(JSONObject data)
     {
-        // Parsed with double.Parse using the current culture, so a missing or non-numeric amount
-        // throws before any text is set.
-        double _play = double.Parse(data.GetField("play_amount").ToString().Trim(Casino_Config.Inst.trim_char_arry));
-        double _win = double.Parse(data.GetField("win_amount").ToString().Trim(Casino_Config.Inst.trim_char_arry));
+        // Parsed with a dot as the decimal point whatever the device's culture, so a missing or
+        // non-numeric amount throws before any text is set.
+        double _play = double.Parse(data.GetField("play_amount").ToString().Trim(Casino_Config.Inst.trim_char_arry), CultureInfo.InvariantCulture);
+        double _win = double.Parse(data.GetField("win_amount").ToString().Trim(Casino_Config.Inst.trim_char_arry), CultureInfo.InvariantCulture);
         Txt_Date.text = data.GetField("date").ToString().Trim(Casino_Config.Inst.trim_char_arry);
         Txt_Sale.text = _play.ToString();
         Txt_Win.text = _win.ToString();
@@ -41,7 +42,7 @@ public class PFB_History : MonoBehaviour
         // e.g. play 500, win 120 and commission 25 give 380 and 355.
         Txt_Total.text = (_play - _win).ToString();
         Txt_Commision.text = data.GetField("commission_amount").ToString().Trim(Casino_Config.Inst.trim_char_arry);
-        Txt_Final_Amount.text = (_play - _win - double.Parse(Txt_Commision.text)).ToString();
+        Txt_Final_Amount.text = (_play - _win - double.Parse(Txt_Commision.text, CultureInfo.InvariantCulture)).ToString();
     }
 
     /// <summary>

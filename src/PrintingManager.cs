@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Text;
 using UnityEngine;
@@ -65,9 +66,9 @@ public class PrintingManager : MonoBehaviour
     /// </summary>
     public void GenerateFileForPrint_REPORT(JSONObject data)
     {
-        double sale = double.Parse(Field(data, "play_amount"));
-        double win = double.Parse(Field(data, "win_amount"));
-        double commission = double.Parse(Field(data, "commission_amount"));
+        double sale = double.Parse(Field(data, "play_amount"), CultureInfo.InvariantCulture);
+        double win = double.Parse(Field(data, "win_amount"), CultureInfo.InvariantCulture);
+        double commission = double.Parse(Field(data, "commission_amount"), CultureInfo.InvariantCulture);
         REPORT_GenerateFileForPrint("", Field(data, "date"), Field(data, "date"), sale, win, commission, sale - win - commission);
     }
     void WRITE_FILE(string fileName, string text)

@@ -28,7 +28,7 @@ public class ScaneTicket : MonoBehaviour
         if (Input_Claim_Ticket.text.Length == 10)
         {
             PreeLoader.Inst.Show();
-            SocketHandler.Inst.SendData(SocketEventManager.Inst.PICK_THREE_TICKET_CLAIM(Input_Claim_Ticket.text));
+            SocketHandler.Inst.SendData(SocketEventManager.Inst.PICK_THREE_TICKET_CLAIM(Input_Claim_Ticket.text.ToUpper()));
             Input_Claim_Ticket.text = "";
         }
         if (Input_Claim_Ticket.text != "")

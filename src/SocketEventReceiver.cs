@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -43,8 +44,8 @@ public class SocketEventReceiver : MonoBehaviour
                         GS.Inst.Rejoin = bool.Parse(eventData.GetField("rejoin").ToString().Trim(Casino_Config.Inst.trim_char_arry));
                         GS.Inst._userData.Id = eventData.GetField("_id").ToString().Trim(Casino_Config.Inst.trim_char_arry);
                         GS.Inst._userData.Name = eventData.GetField("display_user_name").ToString().Trim(Casino_Config.Inst.trim_char_arry);
-                        GS.Inst._userData.TotalChips = double.Parse(eventData.GetField("chips").ToString().Trim(Casino_Config.Inst.trim_char_arry));
-                        GS.Inst._userData.WonChips = double.Parse(eventData.GetField("game_winning").ToString().Trim(Casino_Config.Inst.trim_char_arry));
+                        GS.Inst._userData.TotalChips = double.Parse(eventData.GetField("chips").ToString().Trim(Casino_Config.Inst.trim_char_arry), CultureInfo.InvariantCulture);
+                        GS.Inst._userData.WonChips = double.Parse(eventData.GetField("game_winning").ToString().Trim(Casino_Config.Inst.trim_char_arry), CultureInfo.InvariantCulture);
                         GS.Inst._userData.TotalChips = GS.Inst._userData.TotalChips + GS.Inst._userData.WonChips;
                         GS.Inst._userData.CurrentTableId = eventData.GetField("table_id").ToString().Trim(Casino_Config.Inst.trim_char_arry);
 
@@ -55,6 +56,7 @@ public class SocketEventReceiver : MonoBehaviour
                                 if (PlayerPrefs.GetString("Last_Login_User") != GS.Inst._userData.Name)
                                 {
                                     PlayerPrefs.DeleteAll();
+                                    PlayerPrefs.SetString("Last_Login_User", GS.Inst._userData.Name);
                                     PlayerPrefs.SetString("username", GS.Inst._userData.UID);
                                     PlayerPrefs.SetString("userpass", GS.Inst._userData.UPASS);
                                 }
@@ -181,7 +183,7 @@ public class SocketEventReceiver : MonoBehaviour
                 }
             case "UPDATED_WALLET":
                 {
-                    GS.Inst._userData.TotalChips = double.Parse(eventData.GetField("chips").ToString().Trim(Casino_Config.Inst.trim_char_arry));
+                    GS.Inst._userData.TotalChips = double.Parse(eventData.GetField("chips").ToString().Trim(Casino_Config.Inst.trim_char_arry), CultureInfo.InvariantCulture);
 
                     if (SceneManager.GetActiveScene().name == "Home")
                     {

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -88,8 +89,8 @@ public class Spintowin_PFB_Hist_Grand : MonoBehaviour
 		int StatusValue = int.Parse(data.GetField("status").ToString().Trim(Casino_Config.Inst.trim_char_arry));
 		Txt_Ticket_Time.text = data.GetField("time_stamp").ToString().Trim(Casino_Config.Inst.trim_char_arry);
 		// Played minus won, e.g. 100 - 30 = 70, or 50 - 200 = -150 when the win is larger;
-		// double.Parse follows the current culture.
-		Txt_End.text = (double.Parse(Txt_Played.text) - double.Parse(Txt_Won.text)).ToString();
+		// the amounts are read with a dot as the decimal point.
+		Txt_End.text = (double.Parse(Txt_Played.text, CultureInfo.InvariantCulture) - double.Parse(Txt_Won.text, CultureInfo.InvariantCulture)).ToString();
 
 		_id = data.GetField("_id").ToString().Trim(Casino_Config.Inst.trim_char_arry);
 

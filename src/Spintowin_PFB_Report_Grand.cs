@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -28,6 +29,6 @@ public class Spintowin_PFB_Report_Grand : MonoBehaviour
 		Txt_Played.text = data.GetField("play_amount").ToString().Trim(Casino_Config.Inst.trim_char_arry);
 		Txt_Won.text = data.GetField("win_amount").ToString().Trim(Casino_Config.Inst.trim_char_arry);
 		Txt_Commission.text = data.GetField("commission_amount").ToString().Trim(Casino_Config.Inst.trim_char_arry);
-		Txt_End.text = (double.Parse(Txt_Played.text) - double.Parse(Txt_Won.text)).ToString();
+		Txt_End.text = (double.Parse(Txt_Played.text, CultureInfo.InvariantCulture) - double.Parse(Txt_Won.text, CultureInfo.InvariantCulture)).ToString();
 	}
 }

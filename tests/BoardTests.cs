@@ -58,6 +58,8 @@ public class BoardTests
         game.Do("rclick A3");
         Assert.Equal(("", "0"), (Bet("A3"), Text("Play")));
         Assert.True(Enabled("REPEAT"));
+        game.Do("click A", "rclick A");
+        Assert.Equal(("", "0", true), (Bet("A9"), Text("Play"), Enabled("REPEAT")));
     }
 
     [Fact]

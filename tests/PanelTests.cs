@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -39,6 +40,8 @@ public class PanelTests
         Assert.Equal(2, Rows<PFB_AdvanceDraw>("TimeSlot").Count(s => s.Time_Toggle.isOn));
         game.Until(() => Rows<PFB_AdvanceDraw>("TimeSlot").Length == 14 && !Rows<PFB_AdvanceDraw>("TimeSlot").Any(s => s.Time_Toggle.isOn));
         game.Player.Wait(0.5f);
+        game.Do("type TickCount 3", "press SelectTicks", "type TickCount 0", "press SelectTicks");
+        Assert.Equal(0, AdvanceDraw_Hendler.Inst.Seletced_Draw);
         game.Do("type TickCount 3", "press SelectTicks");
         Assert.Equal(new[] { 3, 4, 5 }, Rows<PFB_AdvanceDraw>("TimeSlot").Select((s, i) => (s, i)).Where(x => x.s.Time_Toggle.isOn).Select(x => x.i));
         game.Do("press SendAdvance");
@@ -64,6 +67,9 @@ public class PanelTests
         game.Do("press Print");
         game.Until(() => Files(game).Length == 1);
         Assert.Contains("FINAL : 9.5", File.ReadAllText(Files(game)[0]));
+        CultureInfo.CurrentCulture = new CultureInfo("") { NumberFormat = { NumberDecimalSeparator = ",", NumberGroupSeparator = "." } };
+        game.Do("press CurrentWeek");
+        game.Until(() => Field(Rows<PFB_History>("ReportRow")[0], "Final") == "9,5" && Field(Rows<PFB_History>("ReportRow")[^1], "Final") == "9,5");
         game.Do("type FromDay", "press ShowResults");
         game.Until(() => Message("ERROR", "Please enter date month year!"));
         game.Do("press CloseReport");
