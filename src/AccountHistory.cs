@@ -90,17 +90,17 @@ public class AccountHistory : MonoBehaviour
 
             // The summary row is added before the per-game rows so it always appears first in the
             // list.
-            PFB_History _Text_Data = Instantiate(PFB_HISTORY);
-            _Text_Data.transform.SetParent(ContentParent, false);
-            _Text_Data.SET_Data(Tot_Sal.ToString(), Tot_Win.ToString(), Tot_Total.ToString(), Tot_Com.ToString(), Tot_Final.ToString());
-            JunkList.Add(_Text_Data.gameObject);
+            PFB_History _Summary_Row = Instantiate(PFB_HISTORY);
+            _Summary_Row.transform.SetParent(ContentParent, false);
+            _Summary_Row.SET_Data(Tot_Sal.ToString(), Tot_Win.ToString(), Tot_Total.ToString(), Tot_Com.ToString(), Tot_Final.ToString());
+            JunkList.Add(_Summary_Row.gameObject);
 
             for (int i = 0; i < data.GetField("game_lists").Count; i++)
             {
-                PFB_History _MYDA = Instantiate(PFB_HISTORY);
-                _MYDA.transform.SetParent(ContentParent, false);
-                _MYDA.SET_Data(data.GetField("game_lists")[i]);
-                JunkList.Add(_MYDA.gameObject);
+                PFB_History _Game_Row = Instantiate(PFB_HISTORY);
+                _Game_Row.transform.SetParent(ContentParent, false);
+                _Game_Row.SET_Data(data.GetField("game_lists")[i]);
+                JunkList.Add(_Game_Row.gameObject);
             }
         }
         else
@@ -126,7 +126,7 @@ public class AccountHistory : MonoBehaviour
 
     public void Close_SC()
     {
-        transform.localScale = Vector3.zero; ;
+        transform.localScale = Vector3.zero;
         SET_DEFOULT_DATE();
     }
 
@@ -177,13 +177,13 @@ public class AccountHistory : MonoBehaviour
         int day;
         day = ((int)System.DateTime.Today.DayOfWeek + 6) % 7 + 1;
 
-        F_Txt_Month.text = (System.DateTime.Now.AddDays(-(int)(6 + day))).Month.ToString("00") ?? "";
-        F_Txt_Date.text = (System.DateTime.Now.AddDays(-(int)(6 + day))).Day.ToString("00") ?? "";
-        F_Txt_Year.text = (System.DateTime.Now.AddDays(-(int)(6 + day))).Year + "";
+        F_Txt_Month.text = (System.DateTime.Now.AddDays(-(6 + day))).Month.ToString("00");
+        F_Txt_Date.text = (System.DateTime.Now.AddDays(-(6 + day))).Day.ToString("00");
+        F_Txt_Year.text = (System.DateTime.Now.AddDays(-(6 + day))).Year + "";
 
-        T_Txt_Month.text = (System.DateTime.Now.AddDays(-(int)(day))).Month.ToString("00") ?? "";
-        T_Txt_Date.text = (System.DateTime.Now.AddDays(-(int)(day))).Day.ToString("00") ?? "";
-        T_Txt_Year.text = (System.DateTime.Now.AddDays(-(int)(day))).Year + "";
+        T_Txt_Month.text = (System.DateTime.Now.AddDays(-day)).Month.ToString("00");
+        T_Txt_Date.text = (System.DateTime.Now.AddDays(-day)).Day.ToString("00");
+        T_Txt_Year.text = (System.DateTime.Now.AddDays(-day)).Year + "";
 
         SocketHandler.Inst.SendData(SocketEventManager.Inst.PICK_THREE_REPORT(From_Date(), To_Date()));
     }
@@ -196,13 +196,13 @@ public class AccountHistory : MonoBehaviour
         int day;
         day = ((int)System.DateTime.Today.DayOfWeek);
 
-        F_Txt_Month.text = F_Txt_Month.text = "" + (System.DateTime.Now.AddDays(-(int)((day + 6) % 7))).Month.ToString("00") ?? "";
-        F_Txt_Date.text = F_Txt_Date.text = "" + (System.DateTime.Now.AddDays(-(int)((day + 6) % 7))).Day.ToString("00") ?? "";
-        F_Txt_Year.text = F_Txt_Year.text = "" + (System.DateTime.Now.AddDays(-(int)((day + 6) % 7))).Year;
+        F_Txt_Month.text = (System.DateTime.Now.AddDays(-((day + 6) % 7))).Month.ToString("00");
+        F_Txt_Date.text = (System.DateTime.Now.AddDays(-((day + 6) % 7))).Day.ToString("00");
+        F_Txt_Year.text = "" + (System.DateTime.Now.AddDays(-((day + 6) % 7))).Year;
 
-        T_Txt_Month.text = T_Txt_Month.text = "" + System.DateTime.Now.Month.ToString("00") ?? "";
-        T_Txt_Date.text = T_Txt_Date.text = "" + System.DateTime.Now.Day.ToString("00") ?? "";
-        T_Txt_Year.text = T_Txt_Year.text = "" + System.DateTime.Now.Year;
+        T_Txt_Month.text = System.DateTime.Now.Month.ToString("00");
+        T_Txt_Date.text = System.DateTime.Now.Day.ToString("00");
+        T_Txt_Year.text = "" + System.DateTime.Now.Year;
 
         SocketHandler.Inst.SendData(SocketEventManager.Inst.PICK_THREE_REPORT(From_Date(), To_Date()));
     }
