@@ -125,14 +125,12 @@ public class ABC_A_To_C_Number_hendler : MonoBehaviour
     {
         if (Txt_MyBet.text != "")
         {
-            int C = int.Parse(Txt_MyBet.text);
-            int C2 = int.Parse(Txt_MyBet.text);
-            Debug.Log("C1 :" + C);
-            Debug.Log("C2 :" + C2);
-            int SUM = C + C2;
+            int Stake = int.Parse(Txt_MyBet.text);
+            Debug.Log("Stake :" + Stake);
+            int SUM = Stake + Stake;
             Debug.Log("SUM :" + SUM);
             Txt_MyBet.text = SUM.ToString();
-            ABC_Manager.Inst.TxtPlayChips.text = (int.Parse(ABC_Manager.Inst.TxtPlayChips.text) + C).ToString();
+            ABC_Manager.Inst.TxtPlayChips.text = (int.Parse(ABC_Manager.Inst.TxtPlayChips.text) + Stake).ToString();
         }
     }
     /// <summary>
@@ -153,7 +151,6 @@ public class ABC_A_To_C_Number_hendler : MonoBehaviour
         if (BoxType != "Row" && My_Last_BetValue != string.Empty)
         {
             BetBox.transform.localScale = Vector3.one;
-            Txt_MyBet.text = "";
             Txt_MyBet.text = My_Last_BetValue;
             ABC_Manager.Inst.TxtPlayChips.text = (int.Parse(ABC_Manager.Inst.TxtPlayChips.text) + int.Parse(Txt_MyBet.text)).ToString();
         }
@@ -163,15 +160,6 @@ public class ABC_A_To_C_Number_hendler : MonoBehaviour
     /// </summary>
     public bool SelectedORnot()
     {
-        bool S;
-        if (Txt_MyBet.text == "")
-        {
-            S = false;
-        }
-        else
-        {
-            S = true;
-        }
-        return S;
+        return Txt_MyBet.text != "";
     }
 }
