@@ -212,21 +212,17 @@ public class ABC_Manager : MonoBehaviour
         JSONObject BetBaseData = new JSONObject();
         JSONObject pick_three_place_bet_data = new JSONObject();
         JSONObject card_details = new JSONObject();
-        JSONObject ty1 = new JSONObject();
-        JSONObject ty2 = new JSONObject();
-        JSONObject ty3 = new JSONObject();
-        JSONObject ty4 = new JSONObject();
-        JSONObject ty5 = new JSONObject();
-        JSONObject ty6 = new JSONObject();
-        JSONObject ty7 = new JSONObject();
-        JSONObject ty8 = new JSONObject();
-        JSONObject ty9 = new JSONObject();
+        JSONObject a_bets = new JSONObject();
+        JSONObject b_bets = new JSONObject();
+        JSONObject c_bets = new JSONObject();
+        JSONObject box_bets = new JSONObject();
+        JSONObject straight_bets = new JSONObject();
+        JSONObject split_pair_bets = new JSONObject();
+        JSONObject front_pair_bets = new JSONObject();
+        JSONObject back_pair_bets = new JSONObject();
+        JSONObject any_two_bets = new JSONObject();
         JSONObject advance_bet_times = new JSONObject();
-        JSONObject Adv_Box_Index = new JSONObject();
-        JSONObject Adv_Box_Bet = new JSONObject();
         Last_BETBOX_LIST.Clear();
-        Adv_Box_Index.Clear();
-        Adv_Box_Bet.Clear();
         advance_bet_times.Clear();
         // advance_bet_times holds one empty string, as advance_bet is false here.
         advance_bet_times.Add("");
@@ -238,35 +234,33 @@ public class ABC_Manager : MonoBehaviour
                 // the rest are c. The key is the second character of the cell name.
                 if (i <= 9)
                 {
-                    ty1.AddField(AllBox_LIST[i].name.Substring(1, 1), int.Parse(AllBox_LIST[i].Txt_MyBet.text));
+                    a_bets.AddField(AllBox_LIST[i].name.Substring(1, 1), int.Parse(AllBox_LIST[i].Txt_MyBet.text));
                 }
                 else if (i > 9 && i < 20)
                 {
-                    ty2.AddField(AllBox_LIST[i].name.Substring(1, 1), int.Parse(AllBox_LIST[i].Txt_MyBet.text));
+                    b_bets.AddField(AllBox_LIST[i].name.Substring(1, 1), int.Parse(AllBox_LIST[i].Txt_MyBet.text));
                 }
                 else
                 {
-                    ty3.AddField(AllBox_LIST[i].name.Substring(1, 1), int.Parse(AllBox_LIST[i].Txt_MyBet.text));
+                    c_bets.AddField(AllBox_LIST[i].name.Substring(1, 1), int.Parse(AllBox_LIST[i].Txt_MyBet.text));
                 }
                 // Saving the stake and the cell here is what CLICK_REPET later replays.
                 AllBox_LIST[i].My_Last_BetValue = AllBox_LIST[i].Txt_MyBet.text;
                 Last_BETBOX_LIST.Add(AllBox_LIST[i]);
-                Adv_Box_Index.Add(i);
-                Adv_Box_Bet.Add(AllBox_LIST[i].Txt_MyBet.text);
             }
         }
         // An empty JSONObject prints as "null", so blank groups are left out of card_details.
-        if (ty1.ToString() != "null")
+        if (a_bets.ToString() != "null")
         {
-            card_details.AddField("a", ty1);
+            card_details.AddField("a", a_bets);
         }
-        if (ty2.ToString() != "null")
+        if (b_bets.ToString() != "null")
         {
-            card_details.AddField("b", ty2);
+            card_details.AddField("b", b_bets);
         }
-        if (ty3.ToString() != "null")
+        if (c_bets.ToString() != "null")
         {
-            card_details.AddField("c", ty3);
+            card_details.AddField("c", c_bets);
         }
         // Combination boxes that share a type and number are merged. Example: two "BOX" 123
         // entries of 10 and 20 are sent as 123 set to 30.
@@ -279,93 +273,93 @@ public class ABC_Manager : MonoBehaviour
             switch (box_type)
             {
                 case "BOX":
-                    if (ty4.HasField(box_no))
+                    if (box_bets.HasField(box_no))
                     {
                         Have_Field = true;
                         // The old value is removed and added back, so the key holds one summed
                         // field rather than a duplicate.
-                        int PervBox_betP1 = int.Parse((ty4.GetField(box_no)).ToString().Trim(Casino_Config.Inst.trim_char_arry)) + box_bet;
-                        ty4.RemoveField(box_no);
-                        ty4.AddField(box_no, PervBox_betP1);
+                        int summed_bet = int.Parse((box_bets.GetField(box_no)).ToString().Trim(Casino_Config.Inst.trim_char_arry)) + box_bet;
+                        box_bets.RemoveField(box_no);
+                        box_bets.AddField(box_no, summed_bet);
                     }
-                    if (!Have_Field){ ty4.AddField(box_no, box_bet); }
+                    if (!Have_Field){ box_bets.AddField(box_no, box_bet); }
                     break;
                 case "STR":
-                    if (ty5.HasField(box_no))
+                    if (straight_bets.HasField(box_no))
                     {
                         Have_Field = true;
-                        int PervBox_betP1 = int.Parse((ty5.GetField(box_no)).ToString().Trim(Casino_Config.Inst.trim_char_arry)) + box_bet;
-                        ty5.RemoveField(box_no);
-                        ty5.AddField(box_no, PervBox_betP1);
+                        int summed_bet = int.Parse((straight_bets.GetField(box_no)).ToString().Trim(Casino_Config.Inst.trim_char_arry)) + box_bet;
+                        straight_bets.RemoveField(box_no);
+                        straight_bets.AddField(box_no, summed_bet);
                     }
-                    if (!Have_Field) { ty5.AddField(box_no, box_bet); }
+                    if (!Have_Field) { straight_bets.AddField(box_no, box_bet); }
                     break;
                 case "AC":
-                    if (ty6.HasField(box_no))
+                    if (split_pair_bets.HasField(box_no))
                     {
                         Have_Field = true;
-                        int PervBox_betP1 = int.Parse((ty6.GetField(box_no)).ToString().Trim(Casino_Config.Inst.trim_char_arry)) + box_bet;
-                        ty6.RemoveField(box_no);
-                        ty6.AddField(box_no, PervBox_betP1);
+                        int summed_bet = int.Parse((split_pair_bets.GetField(box_no)).ToString().Trim(Casino_Config.Inst.trim_char_arry)) + box_bet;
+                        split_pair_bets.RemoveField(box_no);
+                        split_pair_bets.AddField(box_no, summed_bet);
                     }
-                    if (!Have_Field) { ty6.AddField(box_no, box_bet); }
+                    if (!Have_Field) { split_pair_bets.AddField(box_no, box_bet); }
                     break;
                 case "AB":
-                    if (ty7.HasField(box_no))
+                    if (front_pair_bets.HasField(box_no))
                     {
                         Have_Field = true;
-                        int PervBox_betP1 = int.Parse((ty7.GetField(box_no)).ToString().Trim(Casino_Config.Inst.trim_char_arry)) + box_bet;
-                        ty7.RemoveField(box_no);
-                        ty7.AddField(box_no, PervBox_betP1);
+                        int summed_bet = int.Parse((front_pair_bets.GetField(box_no)).ToString().Trim(Casino_Config.Inst.trim_char_arry)) + box_bet;
+                        front_pair_bets.RemoveField(box_no);
+                        front_pair_bets.AddField(box_no, summed_bet);
                     }
-                    if (!Have_Field) { ty7.AddField(box_no, box_bet); }
+                    if (!Have_Field) { front_pair_bets.AddField(box_no, box_bet); }
                     break;
                 case "BC":
-                    if (ty8.HasField(box_no))
+                    if (back_pair_bets.HasField(box_no))
                     {
                         Have_Field = true;
-                        int PervBox_betP1 = int.Parse((ty8.GetField(box_no)).ToString().Trim(Casino_Config.Inst.trim_char_arry)) + box_bet;
-                        ty8.RemoveField(box_no);
-                        ty8.AddField(box_no, PervBox_betP1);
+                        int summed_bet = int.Parse((back_pair_bets.GetField(box_no)).ToString().Trim(Casino_Config.Inst.trim_char_arry)) + box_bet;
+                        back_pair_bets.RemoveField(box_no);
+                        back_pair_bets.AddField(box_no, summed_bet);
                     }
-                    if (!Have_Field) { ty8.AddField(box_no, box_bet); }
+                    if (!Have_Field) { back_pair_bets.AddField(box_no, box_bet); }
                     break;
                 case "AP":
-                    if (ty9.HasField(box_no))
+                    if (any_two_bets.HasField(box_no))
                     {
                         Have_Field = true;
-                        int PervBox_betP1 = int.Parse((ty9.GetField(box_no)).ToString().Trim(Casino_Config.Inst.trim_char_arry)) + box_bet;
-                        ty9.RemoveField(box_no);
-                        ty9.AddField(box_no, PervBox_betP1);
+                        int summed_bet = int.Parse((any_two_bets.GetField(box_no)).ToString().Trim(Casino_Config.Inst.trim_char_arry)) + box_bet;
+                        any_two_bets.RemoveField(box_no);
+                        any_two_bets.AddField(box_no, summed_bet);
                     }
-                    if (!Have_Field) { ty9.AddField(box_no, box_bet); }
+                    if (!Have_Field) { any_two_bets.AddField(box_no, box_bet); }
                     break;
             }
 
         }
-        if (ty4.ToString() != "null")
+        if (box_bets.ToString() != "null")
         {
-            card_details.AddField("box", ty4);
+            card_details.AddField("box", box_bets);
         }
-        if (ty5.ToString() != "null")
+        if (straight_bets.ToString() != "null")
         {
-            card_details.AddField("straight", ty5);
+            card_details.AddField("straight", straight_bets);
         }
-        if (ty6.ToString() != "null")
+        if (split_pair_bets.ToString() != "null")
         {
-            card_details.AddField("split_pair", ty6);
+            card_details.AddField("split_pair", split_pair_bets);
         }
-        if (ty7.ToString() != "null")
+        if (front_pair_bets.ToString() != "null")
         {
-            card_details.AddField("front_pair", ty7);
+            card_details.AddField("front_pair", front_pair_bets);
         }
-        if (ty8.ToString() != "null")
+        if (back_pair_bets.ToString() != "null")
         {
-            card_details.AddField("back_pair", ty8);
+            card_details.AddField("back_pair", back_pair_bets);
         }
-        if (ty9.ToString() != "null")
+        if (any_two_bets.ToString() != "null")
         {
-            card_details.AddField("any_two", ty9);
+            card_details.AddField("any_two", any_two_bets);
         }
         if (card_details.ToString() != "null")
         {
