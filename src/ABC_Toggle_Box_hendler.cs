@@ -103,22 +103,20 @@ public class ABC_Toggle_Box_hendler : MonoBehaviour
     {
         if (Input_Box_value.text.Length >= 2)
         {
-            string _AP_text = "";
+            string _SP_text = "";
             string _FP_text = "";
             string _BP_text = "";
             if (Input_Box_value.text.Length > 2)
             {
-                _AP_text = Input_Box_value.text.Substring(0, 1) + Input_Box_value.text.Substring(2, 1);
+                _SP_text = Input_Box_value.text.Substring(0, 1) + Input_Box_value.text.Substring(2, 1);
                 _FP_text = Input_Box_value.text.Substring(0, 2);
                 _BP_text = Input_Box_value.text.Substring(1, 2);
-                string _X = Input_Box_value.text.Substring(0, 2);
             }
             else
             {
-                string _SP_text = Input_Box_value.text;
-                _BP_text = _SP_text;
-                _FP_text = _SP_text;
-                _AP_text = _SP_text;
+                _BP_text = Input_Box_value.text;
+                _FP_text = Input_Box_value.text;
+                _SP_text = Input_Box_value.text;
             }
 
             // BOX and STR need a three-digit number, so they are skipped for two-digit input.
@@ -126,7 +124,7 @@ public class ABC_Toggle_Box_hendler : MonoBehaviour
             {
                 if (Input_Box_value.text.Length > 2)
                 {
-                    GameObject _Child = Instantiate(_PFB_Box, _Box_Content.transform) as GameObject;
+                    GameObject _Child = Instantiate(_PFB_Box, _Box_Content.transform);
                     _Child.GetComponent<ABC_PFB_Box>().SET_BOX_DATA(Input_Box_value.text, "BOX", ABC_Manager.Inst.CheckBox_Selected_Bet_Amount);
                 }
             }
@@ -135,32 +133,32 @@ public class ABC_Toggle_Box_hendler : MonoBehaviour
             {
                 if (Input_Box_value.text.Length > 2)
                 {
-                    GameObject _Child = Instantiate(_PFB_Box, _Box_Content.transform) as GameObject;
+                    GameObject _Child = Instantiate(_PFB_Box, _Box_Content.transform);
                     _Child.GetComponent<ABC_PFB_Box>().SET_BOX_DATA(Input_Box_value.text, "STR", ABC_Manager.Inst.CheckBox_Selected_Bet_Amount);
                 }
             }
 
             if (_Toggle_SP.isOn)
             {
-                GameObject _Child = Instantiate(_PFB_Box, _Box_Content.transform) as GameObject;
-                _Child.GetComponent<ABC_PFB_Box>().SET_BOX_DATA(_AP_text, "AC", ABC_Manager.Inst.CheckBox_Selected_Bet_Amount);
+                GameObject _Child = Instantiate(_PFB_Box, _Box_Content.transform);
+                _Child.GetComponent<ABC_PFB_Box>().SET_BOX_DATA(_SP_text, "AC", ABC_Manager.Inst.CheckBox_Selected_Bet_Amount);
             }
 
             if (_Toggle_FP.isOn)
             {
-                GameObject _Child = Instantiate(_PFB_Box, _Box_Content.transform) as GameObject;
+                GameObject _Child = Instantiate(_PFB_Box, _Box_Content.transform);
                 _Child.GetComponent<ABC_PFB_Box>().SET_BOX_DATA(_FP_text, "AB", ABC_Manager.Inst.CheckBox_Selected_Bet_Amount);
             }
 
             if (_Toggle_BP.isOn)
             {
-                GameObject _Child = Instantiate(_PFB_Box, _Box_Content.transform) as GameObject;
+                GameObject _Child = Instantiate(_PFB_Box, _Box_Content.transform);
                 _Child.GetComponent<ABC_PFB_Box>().SET_BOX_DATA(_BP_text, "BC", ABC_Manager.Inst.CheckBox_Selected_Bet_Amount);
             }
 
             if (_Toggle_AP.isOn)
             {
-                GameObject _Child = Instantiate(_PFB_Box, _Box_Content.transform) as GameObject;
+                GameObject _Child = Instantiate(_PFB_Box, _Box_Content.transform);
                 _Child.GetComponent<ABC_PFB_Box>().SET_BOX_DATA(Input_Box_value.text.Substring(0, 2), "AP", ABC_Manager.Inst.CheckBox_Selected_Bet_Amount);
             }
             Input_Box_value.text = "";
