@@ -128,10 +128,6 @@ public class ABC_Spinner_Hendler : MonoBehaviour
     {
         GS.Inst.iTwin_Open(OBJ_ResultPatti);
 
-        string A = Win_no.Substring(0, 1);
-        string B = Win_no.Substring(1, 1);
-        string C = Win_no.Substring(2, 1);
-
         _Txt_ResA.text = "A" + Win_no.Substring(0, 1);
         _Txt_ResB.text = "B" + Win_no.Substring(1, 1);
         _Txt_ResC.text = "C" + Win_no.Substring(2, 1);

@@ -134,17 +134,10 @@ public class AdvanceDraw_Hendler : MonoBehaviour
         JSONObject j_front_pair = new JSONObject();
         JSONObject j_back_pair = new JSONObject();
         JSONObject j_any_two = new JSONObject();
-        JSONObject j_For_Print = new JSONObject();
-        JSONObject j_NumberBox = new JSONObject();
-        JSONObject j_BetValue = new JSONObject();
         // The last-bet list is rebuilt from this submission, so only boxes holding a bet now
         // remain in it.
         ABC_Manager.Inst.Last_BETBOX_LIST.Clear();
-        j_NumberBox.Clear();
-        j_BetValue.Clear();
         // --1 Selected box Number And Bet taking 
-        j_For_Print.Clear();
-        j_For_Print.Add("");
         for (int i = 0; i < ABC_Manager.Inst.AllBox_LIST.Count; i++)
         {
             if (ABC_Manager.Inst.AllBox_LIST[i].Txt_MyBet.text != "")
@@ -166,9 +159,6 @@ public class AdvanceDraw_Hendler : MonoBehaviour
                 }
                 ABC_Manager.Inst.AllBox_LIST[i].My_Last_BetValue = ABC_Manager.Inst.AllBox_LIST[i].Txt_MyBet.text;
                 ABC_Manager.Inst.Last_BETBOX_LIST.Add(ABC_Manager.Inst.AllBox_LIST[i]);
-
-                j_NumberBox.Add(i);
-                j_BetValue.Add(ABC_Manager.Inst.AllBox_LIST[i].Txt_MyBet.text);
             }
         }
         // An object that never got a field prints as "null", so empty groups are left out of the
@@ -298,17 +288,17 @@ public class AdvanceDraw_Hendler : MonoBehaviour
     /// </summary>
     bool check_TickOrNot()
     {
-        bool x = false;
+        bool ticked = false;
         if (JunkList.Count > 0)
         {
             for (int i = 0; i < JunkList.Count; i++)
             {
                 if (JunkList[i].transform.GetComponent<PFB_AdvanceDraw>().Time_Toggle.isOn)
                 {
-                    x = true;
+                    ticked = true;
                 }
             }
         }
-        return x;
+        return ticked;
     }
 }

@@ -81,8 +81,7 @@ public class PFB_Transection : MonoBehaviour
 
     public void Btn_Cencel_REQ()
     {
-        JSONObject obj = SocketEventManager.Inst.CANCEL_WITHDRAW_REQUEST(W_id);
-        SocketHandler.Inst.SendData(obj);
+        SocketHandler.Inst.SendData(SocketEventManager.Inst.CANCEL_WITHDRAW_REQUEST(W_id));
     }
 
 

@@ -34,7 +34,7 @@ public class ScaneTicket : MonoBehaviour
         if (Input_Claim_Ticket.text != "")
         {
             // Upper-cased on every frame so typed codes match scanned ones.
-            Input_Claim_Ticket.text = Input_Claim_Ticket.text.ToUpper().ToString();
+            Input_Claim_Ticket.text = Input_Claim_Ticket.text.ToUpper();
         }
     }
 
