@@ -110,9 +110,9 @@ public class SocketEventReceiver : MonoBehaviour
                 }
             case "GAME_HISTORY":
                 {
-                    if (GameObject.Find("History").gameObject.transform.localScale.x <= 0)
+                    if (GameObject.Find("History").transform.localScale.x <= 0)
                     {
-                        GS.Inst.iTwin_Open(GameObject.Find("History").gameObject);
+                        GS.Inst.iTwin_Open(GameObject.Find("History"));
                     }
                     break;
                 }
@@ -176,7 +176,7 @@ public class SocketEventReceiver : MonoBehaviour
                         else
                          {
                             CommenMSG.Inst.MSG("USER BLOCK", eventData.GetField("message").ToString().Trim(Casino_Config.Inst.trim_char_arry));
-                            SceneManager.LoadScene(1);
+                            SceneManager.LoadScene("Login");
                          }
                     }
                     break;
@@ -214,13 +214,13 @@ public class SocketEventReceiver : MonoBehaviour
                     ABC_Manager.Inst.DISABLE_BUTTON_AFTER_10SEC(true);
                     ABC_Manager.Inst.GameMainTimer = int.Parse(eventData.GetField("timer").ToString().Trim(Casino_Config.Inst.trim_char_arry));
                     ABC_Manager.Inst.TxtAdminText.text = "Timer Strarted";
-                    ABC_TimerHendler.Inst.StartTimerAnim(ABC_Manager.Inst.GameMainTimer, (240f - (240f - 120f)), true);
+                    ABC_TimerHendler.Inst.StartTimerAnim(ABC_Manager.Inst.GameMainTimer, 120f, true);
                     break;
                 }
             case "PICK_THREE_REMAING_TIMER":
                 {
                     ABC_Manager.Inst.GameMainTimer = int.Parse(eventData.GetField("timer").ToString().Trim(Casino_Config.Inst.trim_char_arry));
-                    ABC_TimerHendler.Inst.StartTimerAnim(ABC_Manager.Inst.GameMainTimer, (240f - (240f - 120f)), true);
+                    ABC_TimerHendler.Inst.StartTimerAnim(ABC_Manager.Inst.GameMainTimer, 120f, true);
                     break;
                 }
             case "PICK_THREE_PLACE_BET":
@@ -271,7 +271,7 @@ public class SocketEventReceiver : MonoBehaviour
                     }
                     else
                     {
-                        SceneManager.LoadScene(2);
+                        SceneManager.LoadScene("Home");
                     }
                     break;
                 }

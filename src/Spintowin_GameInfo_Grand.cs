@@ -293,7 +293,7 @@ public class Spintowin_GameInfo_Grand : MonoBehaviour
 	public void OPEN_FULL_DETAILS()
 	{
 		ABC_SoundManager.Inst.PlaySFX(0);
-		GS.Inst.iTwin_Open(GameObject.Find("FullDetailsBox").gameObject);
+		GS.Inst.iTwin_Open(GameObject.Find("FullDetailsBox"));
 	}
 	public void SET_DetailsPAGE(string ticketid, string gameid, string totplayed, string result, string mainWon, JSONObject Data)
 	{
@@ -309,7 +309,7 @@ public class Spintowin_GameInfo_Grand : MonoBehaviour
 	public void CLOSE_DETAILS_POP()
 	{
 		ABC_SoundManager.Inst.PlaySFX(0);
-		GS.Inst.iTwin_Close(GameObject.Find("FullDetailsBox").gameObject, 0.3f);
+		GS.Inst.iTwin_Close(GameObject.Find("FullDetailsBox"), 0.3f);
 	}
 	#endregion
 }
