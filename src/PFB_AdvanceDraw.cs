@@ -37,10 +37,7 @@ public class PFB_AdvanceDraw : MonoBehaviour
             }
             else
             {
-                if (AdvanceDraw_Hendler.Inst.Seletced_Draw > 0)
-                {
-                    AdvanceDraw_Hendler.Inst.Seletced_Draw -= 1;
-                }
+                AdvanceDraw_Hendler.Inst.Seletced_Draw -= 1;
             }
         }
         else
